@@ -57,8 +57,7 @@ static class MessierMarathonRestore
             string target = Path.Combine(root, MainExe);
             // The safety folder name carries the time to the second, so two restores within the
             // same second share one folder and the second copy overwrites the first.
-            string safety = Path.Combine(
-                Path.Combine(backups, "restore-safety-" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss")));
+            string safety = Path.Combine(backups, "restore-safety-" + DateTime.Now.ToString("yyyy-MM-dd_HH-mm-ss"));
             Directory.CreateDirectory(safety);
             if (File.Exists(target))
             {
